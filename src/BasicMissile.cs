@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the Missile base behaviour unchanged.
+/// </summary>
+public class BasicMissile : Missile
+{
+}
