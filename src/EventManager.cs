@@ -36,6 +36,33 @@ public class OnLoadPlanet : GameEvent {
 }
 
 
+public class OnLoadUI : GameEvent {
+    public OnLoadUI() {
+
+    }
+    public ColorLayer m_ColorLayer;
+}
+
+public class OnNewMissilePayed : GameEvent {
+    public OnNewMissilePayed() {
+
+    }
+    public int m_IDPayed;
+}
+
+public class OnRetrieveMissileData : GameEvent {
+    public OnRetrieveMissileData() {
+
+    }
+}
+
+public class OnSubPayed : GameEvent {
+    public OnSubPayed() {
+
+    }
+    public bool _PayNow;
+}
+
 #region Game systems
 public class OnMoneyChange : GameEvent {
     public OnMoneyChange() {

@@ -14,7 +14,7 @@ public class PlanetBase : Planet
     }
 
     /// <summary>
-    /// Layers are checked from outermost to innermost; the first ring containing the point decides
+    /// Layers are checked from the centre ring outward; the first ring containing the point decides
     /// the result.
     /// </summary>
     public override float GetExplosionLayer(Vector3 _PosExplosion)
@@ -22,7 +22,7 @@ public class PlanetBase : Planet
         float layerModifier = 1;
 
 
-        for (int i = m_PlanetDesign.m_PlanetLayers.Count - 1; i >= 0; i--)
+        for (int i = 0; i < m_PlanetDesign.m_PlanetLayers.Count; i++)
         {
             // Compares squared distances to avoid a square root; the ring's world radius is
             // collider radius times its scale.

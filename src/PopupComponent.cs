@@ -36,7 +36,7 @@ public class PopupComponent : MonoBehaviour {
 
         if(e.m_Type == ETypePlanet.PLANET)
         {
-            m_LevelLabel.text = "PLANET" + GameManager.Instance.GetTotalLevel().ToString();
+            m_LevelLabel.text = "PLANET " + GameManager.Instance.GetTotalLevel().ToString();
         }
         
         else
@@ -48,7 +48,7 @@ public class PopupComponent : MonoBehaviour {
         m_ParentIcon.gameObject.SetActive(false);
 
         // If several missiles unlock at this level, the last one in the list supplies the icon.
-        foreach (MissilDescriptor missile in MissilesUIManager.Instance.m_MissilesData)
+        foreach (MissileData missile in MissilesUIManager.Instance.m_MissilesData)
 	    {
 	        if(missile.m_UnlockLevel == GameManager.Instance.GetTotalLevel())
             {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of every event raised through Events.
+/// </summary>
+public class GameEvent
+{
+}

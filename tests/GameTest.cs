@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty world and its own save folder, and loads the program's scene.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected GameObject m_Root;
+
+	protected GameTest()
+	{
+		Engine.Clear();
+		// The world is cleared without messages, so the bus still holds the old listeners.
+		typeof(Events).GetField("instanceInternal", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		Galaxy.MyInterstitialCompleteCallback = null;
+		SubManager.Instance.SetSubState(false);
+		Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+		UnityEngine.Random.InitState(7);
+	}
+
+	protected void Load()
+	{
+		m_Root = Scene.Load();
+		VoodooSauce.Initialize();
+	}
+
+	protected static void Wait(float _Seconds)
+	{
+		for (int i = (int)Math.Round(_Seconds * 60); i > 0; i--) Engine.Step(1f / 60f);
+	}
+
+	protected GameObject Find(string _Name) => Find(m_Root.transform, _Name);
+
+	static GameObject Find(Transform _T, string _Name)
+	{
+		if (_T.name == _Name) return _T.gameObject;
+		for (int i = 0; i < _T.childCount; i++)
+		{
+			GameObject go = Find(_T.GetChild(i), _Name);
+			if (go != null) return go;
+		}
+		return null;
+	}
+
+	protected void Tap(string _Name) => Find(_Name).GetComponent<Button>().Click();
+
+	public void Dispose()
+	{
+		Engine.Clear();
+		Directory.Delete(Application.persistentDataPath, true);
+	}
+}
