@@ -98,7 +98,7 @@ public static class Program
 	static string Col(Color _C) => $"({_C.r:0.##}, {_C.g:0.##}, {_C.b:0.##}, {_C.a:0.##})";
 
 	// An active object of that name anywhere, else the first in the scene tree (inactive ones too).
-	static GameObject Find(Transform _Root, string _Name)
+	public static GameObject Find(Transform _Root, string _Name)
 	{
 		GameObject go = GameObject.Find(_Name);
 		return go != null ? go : Walk(_Root, _Name);

@@ -55,12 +55,13 @@ public static class Scene
 		FragMiniMissile mini = Missile<FragMiniMissile>("MiniBomb", 0.75f, 1, ECurveType.CURVE);
 		mini.m_SmoothCurve = 1f;
 		mini.m_HasHapticFeedback = false;
-		BumpBomb bump = Missile<BumpBomb>("BumpBomb", 1.5f, 15, ECurveType.LINEAR);
+		BumpBomb bump = Missile<BumpBomb>("BumpBomb", 1.5f, 15, ECurveType.CURVE);
 		bump.m_ExplosionIteration = 5;
 		DigMissile dig = Missile<DigMissile>("DigMissile", 1.5f, 20, ECurveType.LINEAR);
 		dig.m_HoleCount = 10;
 		DigBoomMissile digBoom = Missile<DigBoomMissile>("DigBoomMissile", 1.5f, 20, ECurveType.LINEAR);
 		digBoom.m_MiniBomb = mini.gameObject;
+		digBoom.m_HoleCount = 2;
 		FireworkMissile firework = Missile<FireworkMissile>("FireworkMissile", 2f, 20, ECurveType.CURVE);
 		firework.m_MiniBomb = mini.gameObject;
 		FragMissile fragBomb = Missile<FragMissile>("FragBomb", 1f, 2, ECurveType.CURVE);
@@ -166,7 +167,7 @@ public static class Scene
 
 		// Menu: three tabs, their pages side by side in a scrolled content.
 		ScrollRectManager scroll = Make<ScrollRectManager>("ScrollView", game, new Vector2(0, -5));
-		scroll.m_Content = Go("Content", scroll.transform).AddComponent<RectTransform>();
+		scroll.m_Content = Go("Content", scroll.transform, new Vector2(5, 0)).AddComponent<RectTransform>();
 		MenuManager menu = Make<MenuManager>("Menu", game, new Vector2(0, -5));
 		menu.m_MenuHeaders = new List<MenuHeaderElement>();
 		Transform headers = Go("Headers", game, new Vector2(0, -2)).transform;

@@ -57,6 +57,7 @@ public class Grattoir : ExplosiveElement
 
     private void Start()
     {
+        m_Transform.SetParent(m_MapManager.m_Planet.transform);
         StartCoroutine(Anim());
     }
 

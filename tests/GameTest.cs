@@ -35,18 +35,7 @@ public abstract class GameTest : IDisposable
 		for (int i = (int)Math.Round(_Seconds * 60); i > 0; i--) Engine.Step(1f / 60f);
 	}
 
-	protected GameObject Find(string _Name) => Find(m_Root.transform, _Name);
-
-	static GameObject Find(Transform _T, string _Name)
-	{
-		if (_T.name == _Name) return _T.gameObject;
-		for (int i = 0; i < _T.childCount; i++)
-		{
-			GameObject go = Find(_T.GetChild(i), _Name);
-			if (go != null) return go;
-		}
-		return null;
-	}
+	protected GameObject Find(string _Name) => Program.Find(m_Root.transform, _Name);
 
 	protected void Tap(string _Name) => Find(_Name).GetComponent<Button>().Click();
 
