@@ -15,13 +15,18 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		ClearWorld();
+		SubManager.Instance.SetSubState(false);
+		Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+		UnityEngine.Random.InitState(7);
+	}
+
+	protected static void ClearWorld()
+	{
 		Engine.Clear();
 		// The world is cleared without messages, so the bus still holds the old listeners.
 		typeof(Events).GetField("instanceInternal", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Galaxy.MyInterstitialCompleteCallback = null;
-		SubManager.Instance.SetSubState(false);
-		Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
-		UnityEngine.Random.InitState(7);
 	}
 
 	protected void Load()

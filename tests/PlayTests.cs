@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,9 +28,7 @@ public class PlayTests : GameTest
 	void Restart()
 	{
 		Engine.Quit();
-		Engine.Clear();
-		typeof(Events).GetField("instanceInternal", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Galaxy.MyInterstitialCompleteCallback = null;
+		ClearWorld();
 		NewSaveManager();
 		Load();
 	}
