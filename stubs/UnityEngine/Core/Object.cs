@@ -121,10 +121,4 @@ namespace UnityEngine
 			return v;
 		}
 	}
-
-	/// <summary>Data asset base.</summary>
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-	}
 }

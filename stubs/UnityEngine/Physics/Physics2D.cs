@@ -47,7 +47,6 @@ namespace UnityEngine
 		public int value;
 
 		public static int NameToLayer(string _Name) => System.Array.IndexOf(s_Names, _Name);
-		public static string LayerToName(int _Layer) => _Layer >= 0 && _Layer < s_Names.Length ? s_Names[_Layer] : "";
 		public static int GetMask(params string[] _Names)
 		{
 			int mask = 0;
