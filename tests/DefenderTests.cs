@@ -34,12 +34,6 @@ public class DefenderTests : GameTest
 
 	static bool HoleAt(Vector3 _P, float _Tolerance = 0.05f) => HoleManager.Instance.m_Holes.Any(h => h != null && Vector2.Distance(h.transform.position, _P) < _Tolerance);
 
-	// Runs frames until the condition holds, at most _Seconds.
-	static void Until(Func<bool> _Done, float _Seconds = 2f)
-	{
-		for (int i = (int)(_Seconds * 60); i > 0 && !_Done(); i--) Engine.Step(1f / 60f);
-	}
-
 	[Fact]
 	public void TowerShootsDownMissilesInItsConeUntilABlastReachesIt()
 	{

@@ -40,6 +40,15 @@ public abstract class GameTest : IDisposable
 		for (int i = (int)Math.Round(_Seconds * 60); i > 0; i--) Engine.Step(1f / 60f);
 	}
 
+	// Steps frames until _Done (at most _Max seconds); returns the seconds it took.
+	protected static float Until(Func<bool> _Done, float _Max = 6f)
+	{
+		int frames = 0;
+		for (; !_Done() && frames < _Max * 60; frames++) Engine.Step(1f / 60f);
+		Assert.True(_Done());
+		return frames / 60f;
+	}
+
 	protected GameObject Find(string _Name) => Program.Find(m_Root.transform, _Name);
 
 	protected void Tap(string _Name) => Find(_Name).GetComponent<Button>().Click();

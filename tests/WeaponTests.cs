@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -14,15 +13,6 @@ public class WeaponTests : GameTest
 	static List<GameObject> Live(string _Name) => MapManager.Instance.m_MissilesInstantiate.Where(m => m != null && m.name == _Name + "(Clone)").ToList();
 
 	static GameObject One(string _Name) => Live(_Name).FirstOrDefault();
-
-	// Steps frames until _Done (at most _Max seconds); returns the seconds it took.
-	static float Until(Func<bool> _Done, float _Max = 6f)
-	{
-		int frames = 0;
-		for (; !_Done() && frames < _Max * 60; frames++) Engine.Step(1f / 60f);
-		Assert.True(_Done());
-		return frames / 60f;
-	}
 
 	// The planet opens, then the weapon's button is tapped.
 	GameObject Launch(string _Weapon)
