@@ -66,11 +66,7 @@ namespace UnityEngine
 		/// <summary>Drops the whole world without messages and resets the clock.</summary>
 		public static void Clear()
 		{
-			foreach (GameObject go in s_Objects)
-			{
-				go.m_Destroyed = true;
-				foreach (Component c in go.m_Components) c.m_Destroyed = true;
-			}
+			foreach (GameObject go in s_Objects) MarkDestroyed(go);
 			s_Objects.Clear(); s_Live.Clear(); s_Coroutines.Clear(); s_Pending.Clear(); s_Timed.Clear();
 			s_Time = 0; s_Frame = 0;
 			Time.time = Time.deltaTime = 0;
@@ -94,8 +90,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in scripts) if (b.m_Awake) Send(b, Msg.OnDestroy);
 				foreach (GameObject x in list)
 				{
-					x.m_Destroyed = true;
-					foreach (Component c in x.m_Components) c.m_Destroyed = true;
+					MarkDestroyed(x);
 					s_Objects.Remove(x);
 				}
 				foreach (MonoBehaviour b in scripts) s_Live.Remove(b);
@@ -114,6 +109,12 @@ namespace UnityEngine
 				c.gameObject.m_Components.Remove(c);
 			}
 			else o.m_Destroyed = true;
+		}
+
+		static void MarkDestroyed(GameObject g)
+		{
+			g.m_Destroyed = true;
+			foreach (Component c in g.m_Components) c.m_Destroyed = true;
 		}
 
 		// g and its subtree; onlyActive skips inactive children and theirs.
