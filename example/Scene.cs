@@ -59,7 +59,7 @@ public static class Scene
 		bump.m_ExplosionIteration = 5;
 		DigMissile dig = Missile<DigMissile>("DigMissile", 1.5f, 20, ECurveType.LINEAR);
 		dig.m_HoleCount = 10;
-		DigBoomMissile digBoom = Missile<DigBoomMissile>("DigBoomMissile", 1.5f, 20, ECurveType.LINEAR);
+		DigBoomMissile digBoom = Missile<DigBoomMissile>("DigBoomMissile", 1f, 20, ECurveType.LINEAR);
 		digBoom.m_MiniBomb = mini.gameObject;
 		digBoom.m_HoleCount = 2;
 		FireworkMissile firework = Missile<FireworkMissile>("FireworkMissile", 2f, 20, ECurveType.CURVE);
@@ -81,6 +81,7 @@ public static class Scene
 		napalm.m_NapalmFragment = napalmFragment.gameObject;
 		StickyBomb sticky = Missile<StickyBomb>("StickyBomb", 2.5f, 15, ECurveType.LINEAR);
 		ZigZagMissile zigZag = Missile<ZigZagMissile>("ZigZagMissile", 1.5f, 20, ECurveType.LINEAR);
+		zigZag.m_HoleCount = 3;
 
 		Grattoir grattoir = Spr("Grattoir", s_Prefabs).gameObject.AddComponent<Grattoir>();
 		grattoir.m_RadiusExplosion = 1.5f;

@@ -53,12 +53,11 @@ public class DigBoomMissile : Missile
                 frameDistance = distance;
             }
             distance -= frameDistance;
-            // Holes are one radius apart and the last one may overshoot the frame's travel by up
-            // to one spacing.
+            // Holes are at most one radius apart and the last one stops at the frame's travel.
             while (frameDistance > 0)
             {
+                explPos += Mathf.Min(frameDistance, holeDistance) * dir;
                 frameDistance -= holeDistance;
-                explPos += holeDistance * dir;
                 m_MapManager.RegisterExplosion(explPos, m_RadiusExplosion);
             }
         }

@@ -39,14 +39,14 @@ public class FragMissile : Missile
             // spawns mini-bombs. For example, 5 bombs and 2 steps end in 125 mini-bombs.
             if(m_StepCount > 0)
             {
-                GameObject obj = Instantiate(m_FragBomb, transform.position, Quaternion.Euler(0, 0, m_InvertExplosion ? transform.rotation.z + a : baseRot.eulerAngles.z + a));
+                GameObject obj = Instantiate(m_FragBomb, transform.position, Quaternion.Euler(0, 0, m_InvertExplosion ? transform.rotation.eulerAngles.z + a : baseRot.eulerAngles.z + a));
                 FragMissile missile = obj.GetComponent<FragMissile>();
                 missile.m_StepCount = m_StepCount - 1;
                 MonoSingleton<MapManager>.Instance.m_MissilesInstantiate.Add(obj);
             }
             else
             {
-                GameObject obj = Instantiate(m_MiniBomb, transform.position, Quaternion.Euler(0, 0, m_InvertExplosion ? transform.rotation.z + a : baseRot.eulerAngles.z + a));
+                GameObject obj = Instantiate(m_MiniBomb, transform.position, Quaternion.Euler(0, 0, m_InvertExplosion ? transform.rotation.eulerAngles.z + a : baseRot.eulerAngles.z + a));
                 MonoSingleton<MapManager>.Instance.m_MissilesInstantiate.Add(obj);
             }
         }

@@ -8,13 +8,18 @@ public class Galaxy : MonoBehaviour
     private int m_NumberOfPlanets;
 
     /// <summary>
-    /// Static, so it is shared by all instances. Awake only adds to it, so every Galaxy that has
-    /// woken runs when the ad completes.
+    /// Static, so it is shared by all instances. Awake adds to it and OnDestroy removes, so every
+    /// live Galaxy runs when the ad completes.
     /// </summary>
     public static System.Action MyInterstitialCompleteCallback = null;
     private void Awake()
     {
         MyInterstitialCompleteCallback += CheckAndResetPlanet;
+    }
+
+    private void OnDestroy()
+    {
+        MyInterstitialCompleteCallback -= CheckAndResetPlanet;
     }
 
     private void OnEnable()

@@ -68,9 +68,8 @@ public class NapalmFragment : Missile
             radiusExpl = m_RadiusExplosion * percent;
             m_SpeedModifier = m_BaseSpeedModifier * percent;
 
-            // The map hole uses the full m_RadiusExplosion; only the step distance uses the
-            // shrunken radius.
-            m_MapManager.RegisterExplosion(explPos, m_RadiusExplosion);
+            // The map hole and the step distance both use the shrunken radius.
+            m_MapManager.RegisterExplosion(explPos, radiusExpl);
             hardness = m_MapManager.m_Planet.GetExplosionLayer(explPos);
 
             float explScale = radiusExpl / GetMultiplier(hardness) 

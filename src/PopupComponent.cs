@@ -32,6 +32,7 @@ public class PopupComponent : MonoBehaviour {
     /// </summary>
     void HandleOnDisplayPopup (OnDisplayPopup e)
     {
+        transform.DOKill();
         transform.localScale = Vector3.zero;
 
         if(e.m_Type == ETypePlanet.PLANET)

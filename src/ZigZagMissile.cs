@@ -89,12 +89,12 @@ public class ZigZagMissile : Missile
                 }
             }
 
-            // Holes are laid one radius apart along this frame's movement, so fast frames still
-            // leave a continuous tunnel.
+            // Holes are laid at most one radius apart along this frame's movement, so fast frames
+            // still leave a continuous tunnel, and the last one stops at the missile.
             while (frameDistance > 0)
             {
+                explPos += dir * Mathf.Min(frameDistance, holeDistance);
                 frameDistance -= holeDistance;
-                explPos += dir * holeDistance;
                 m_MapManager.RegisterExplosion(explPos, m_RadiusExplosion);
             }
 

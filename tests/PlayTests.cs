@@ -156,6 +156,18 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void AnAdEndingAfterItsGalaxyIsGoneLoadsNoPlanet()
+	{
+		Load();
+		Wait(1.5f);
+		Planet planet = MapManager.Instance.m_Planet;
+		UnityEngine.Object.Destroy(Gm.m_Galaxy.gameObject);
+		Wait(0.02f);
+		Galaxy.MyInterstitialCompleteCallback?.Invoke();
+		Assert.Same(planet, MapManager.Instance.m_Planet);
+	}
+
+	[Fact]
 	public void ProgressSurvivesARestart()
 	{
 		Save("Prestige", 1);

@@ -91,6 +91,11 @@ public class UiTests : GameTest
 			MenuManager.Instance.OnDrag(new PointerEventData());
 			Assert.Equal(tab, Selected());
 		}
+		// Another tab chosen from code, then a drag back to the last dragged page, selects it again.
+		MenuManager.Instance.SelectMenu(EtypeMenu.SHOP);
+		menu.position = new Vector3(PageX("UpgradePage") + 1, menu.position.y, 0);
+		MenuManager.Instance.OnDrag(new PointerEventData());
+		Assert.Equal("UpgradeTab", Selected());
 		Events.Instance.Raise(new OnLoadUI { m_ColorLayer = new ColorLayer { m_SecondaryColor = Color.red } });
 		Assert.Equal(Color.red, Find("ShopTab").GetComponent<MenuHeaderElement>().m_Text.color);
 		Assert.Equal(Color.white, Find("UpgradeTab").GetComponent<MenuHeaderElement>().m_Text.color);

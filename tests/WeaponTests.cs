@@ -32,6 +32,9 @@ public class WeaponTests : GameTest
 		return _Holes.Max(h => Mathf.Abs(d.x * h.y - d.y * h.x));
 	}
 
+	// Each hole no farther from the centre than the one before: the tunnel never turns back.
+	static bool Inward(List<Vector2> _Holes) => _Holes.Zip(_Holes.Skip(1), (a, b) => b.magnitude <= a.magnitude + 0.001f).All(x => x);
+
 	[Fact]
 	public void BumpBombBouncesOffTheSurfaceWithAnExplosionEachTime()
 	{
@@ -63,6 +66,7 @@ public class WeaponTests : GameTest
 		GameObject zigZag = Launch("ZigZagMissile");
 		Until(() => zigZag == null);
 		Assert.True(Holes.Count >= 8);
+		Assert.True(Inward(Holes));
 		Assert.True(Spread(Holes) > 0.15f);
 		Assert.Equal((1, 20), (Gm.m_PlanetLevel, Gm.m_Money));
 	}
@@ -75,6 +79,7 @@ public class WeaponTests : GameTest
 		Assert.Empty(Live("MiniBomb"));
 		Until(() => digBoom == null);
 		Assert.True(Holes.Count >= 4);
+		Assert.True(Inward(Holes));
 		List<GameObject> minis = Live("MiniBomb");
 		Assert.Equal(10, minis.Count);
 		Until(() => minis.All(m => m == null));
@@ -126,6 +131,17 @@ public class WeaponTests : GameTest
 	}
 
 	[Fact]
+	public void InvertedFragMissileTurnsItsBombsFromItsOwnHeading()
+	{
+		FragMissile frag = Launch("FragMissile").GetComponent<FragMissile>();
+		frag.m_InvertExplosion = true;
+		frag.m_FragBomb.GetComponent<FragMissile>().m_FocusCenter = false;
+		Vector3 heading = Vector3.zero;
+		Until(() => { if (frag != null) heading = frag.transform.up; return frag == null; });
+		Assert.All(Live("FragBomb"), b => Assert.InRange(Vector3.Angle(heading, b.transform.up), 40f, 95f));
+	}
+
+	[Fact]
 	public void GatchaBombCountsNumbersThenExplodesSizedByTheLast()
 	{
 		GameObject gatcha = Launch("GatchaBomb");
@@ -155,6 +171,8 @@ public class WeaponTests : GameTest
 		Wait(0.4f);
 		Assert.True(Holes.Count > 11);
 		Assert.Contains(fragments, f => f != null && f.transform.localScale.x < 1f);
+		// The holes shrink with the fragments.
+		Assert.Contains(HoleManager.Instance.m_Holes, h => h != null && h.transform.lossyScale.x < 0.4f);
 		Until(() => Gm.m_PlanetLevel == 2, 3f);
 	}
 

@@ -20,6 +20,7 @@ namespace DG.Tweening
 		int m_Loops = 1;
 		LoopType m_LoopType;
 		Action m_OnComplete;
+		bool m_Killed;
 
 		internal Tween(Object _Target, float _Duration, Func<Action<float>> _Begin)
 		{
@@ -34,10 +35,15 @@ namespace DG.Tweening
 		public Tween SetLoops(int _Loops, LoopType _LoopType) { m_Loops = _Loops; m_LoopType = _LoopType; return this; }
 		public Tween OnComplete(Action _Action) { m_OnComplete = _Action; return this; }
 
-		// Returns true once the tween is over: completed, or its target destroyed.
+		internal void Kill(Object _Target)
+		{
+			m_Killed |= m_Target == _Target;
+		}
+
+		// Returns true once the tween is over: completed, killed, or its target destroyed.
 		internal bool Step(float _Dt)
 		{
-			if (m_Target == null)
+			if (m_Target == null || m_Killed)
 				return true;
 			m_Time += _Dt;
 			float t = m_Time - m_Delay;
@@ -68,6 +74,13 @@ namespace DG.Tweening
 			s_Runner.m_Tweens.Add(_Tween);
 		}
 
+		internal static void Kill(Object _Target)
+		{
+			if (s_Runner != null)
+				foreach (Tween tween in s_Runner.m_Tweens)
+					tween.Kill(_Target);
+		}
+
 		void Update()
 		{
 			foreach (Tween tween in m_Tweens.ToArray())
@@ -78,6 +91,12 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
+		// Stops every tween on _Target where it stands.
+		public static void DOKill(this Component _Target)
+		{
+			TweenRunner.Kill(_Target);
+		}
+
 		public static Tween DOScale(this Transform _T, Vector3 _End, float _Duration)
 		{
 			return new Tween(_T, _Duration, () => { Vector3 a = _T.localScale; return p => _T.localScale = Vector3.Lerp(a, _End, p); });
