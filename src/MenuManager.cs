@@ -45,8 +45,8 @@ public class MenuManager : MonoSingleton<MenuManager>, IDragHandler
 
         if(m_MenuHeaderElementBuffer != null)
         {
-            // Only a change of header raises the selection, not every drag frame.
-            if(m_MenuHeaderElementBuffer != m_ActualMenuHeaderElement || !m_MenuHeaderElementBuffer.m_Active)
+            // Only a header not already selected raises the selection, not every drag frame.
+            if(!m_MenuHeaderElementBuffer.m_Active)
             {
                 m_ActualMenuHeaderElement = m_MenuHeaderElementBuffer;
                 m_ActualMenuHeaderElement.ActivateUI();
