@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1, 2, 3, 6 and 11 (start, basic weapon, locks, planet destroyed, restart), then the rules they rest on.
+// Start, the basic weapon, the locks, planets destroyed and a restart, then the rules they rest on.
 public class PlayTests : GameTest
 {
 	static GameManager Gm => GameManager.Instance;

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// The UI jobs: offline earnings, the menu tabs, the level popup, the upgrade and settings buttons.
+/// The UI: offline earnings, the menu tabs, the level popup, the upgrade and settings buttons.
 /// </summary>
 public class UiTests : GameTest
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 4: each special weapon launched from its button on planet 1, checked by its own effect.
+// Each special weapon launched from its button on planet 1, checked by its own effect.
 public class WeaponTests : GameTest
 {
 	static GameManager Gm => GameManager.Instance;
