@@ -64,14 +64,14 @@ public class GatchaBomb : Missile
 
         // The shown number scales the blast. With a count of 10, a 9 keeps the full radius and a 3
         // gives one third.
-        float radExplFactor = (float)number / (float)(m_NumberCount - 1);
+        float radExplFactor = (float)number / (m_NumberCount - 1);
         m_RadiusExplosion *= radExplFactor;
         Explode(m_Transform.position, _Hardness);
     }
 
     private void SetNumber(int _Number)
     {
-        float percent = (float)_Number / (float)(m_NumberCount - 1);
+        float percent = (float)_Number / (m_NumberCount - 1);
         m_Text.text = _Number.ToString();
         m_Text.color = Color.Lerp(m_StartColor, m_EndColor, percent);
     }

@@ -77,7 +77,7 @@ public class LifeElement : ExplosiveElement, IDefender
     protected void UpdateColor()
     {
         // Gradient position is the fraction of life lost: 7 of 10 left gives 0.3.
-        Color color = m_ColorGradient.Evaluate(1.0f - (float)m_Life / ((float)m_LifePointCount));
+        Color color = m_ColorGradient.Evaluate(1.0f - (float)m_Life / m_LifePointCount);
         m_Renderer.DOColor(color, 0.5f).SetDelay(0.05f);
     }
     public bool IsActive() { return true; }

@@ -116,7 +116,7 @@ public class OfflineEarningComponent : MonoBehaviour
         TimeSpan offlineTime = SaveGameManager.GetOfflineEarnings();
         // Hours are capped at 24, so a 30h absence pays like 24h plus the leftover minutes.
         var hours = Mathf.Clamp(Mathf.FloorToInt((float)offlineTime.TotalHours), 0, 24);
-        var minutes = Mathf.FloorToInt((float)offlineTime.Minutes);
+        var minutes = Mathf.FloorToInt(offlineTime.Minutes);
         return m_IncManager.GetOfflineReward(hours, minutes);
     }
 

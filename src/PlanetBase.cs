@@ -30,7 +30,7 @@ public class PlanetBase : Planet
             {
                 // Hardness 5 of 10 layers gives Lerp(0.2, 0.4, 0.5) = 0.3; outside every ring the
                 // value falls back to 0.2.
-                return Mathf.Lerp(0.2f, 0.4f, (float)m_PlanetDesign.m_PlanetLayers[i].GetHardness() / (float)m_PlanetDesign.m_NumberOfLayers) * layerModifier;
+                return Mathf.Lerp(0.2f, 0.4f, (float)m_PlanetDesign.m_PlanetLayers[i].GetHardness() / m_PlanetDesign.m_NumberOfLayers) * layerModifier;
             }
 
         }
