@@ -34,7 +34,6 @@ public class FragMissile : Missile
             // Integer overload: whole degrees 45 to 89, with a random sign.
             float a = Random.Range(45, 90);
             a *= Random.value > .5f ? -1 : 1;
-            Vector3 dir = baseRot.eulerAngles;
             // Each level spawns m_BombCount frag bombs with one step fewer, and the last level
             // spawns mini-bombs. For example, 5 bombs and 2 steps end in 125 mini-bombs.
             if(m_StepCount > 0)

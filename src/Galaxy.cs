@@ -41,8 +41,6 @@ public class Galaxy : MonoBehaviour
     
     private void HandleOnPlanetDestroyed(OnPlanetDestroyedEvent e)
     {
-        int _Treshold = MonoSingleton<GameManager>.Instance.GetTotalLevel() + (100 * MonoSingleton<GameManager>.Instance.m_Prestige);
-
         // Planets are numbered from 1, and the last one is the boss. Earlier planets show an ad,
         // then advance through its callback. The boss advances without an ad.
         if (m_ActualPlanet < m_NumberOfPlanets)

@@ -397,7 +397,6 @@ public class MissileUIComponent : MonoBehaviour
     {
        TimeSpan t = TimeSpan.FromSeconds(_Seconds);
        // Hours are not wrapped at 24, so 90061 seconds gives "25:01:01".
-       string answer = string.Format("{0}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
-       return answer; 
+       return string.Format("{0}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
     }
 }

@@ -16,7 +16,6 @@ public class NapalmMissile : Missile
         for (int i = 0; i < m_FragmentCount; i++)
         {
             float randomRot = Random.Range(-180, 180);
-            Vector3 angles = backRot.eulerAngles;
             GameObject missile = Instantiate(m_NapalmFragment, 
                 transform.position, Quaternion.Euler(0, 0, backRot.z + randomRot));
             // Registering with MapManager lets the map track the spawned fragments.

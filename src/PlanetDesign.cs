@@ -170,9 +170,7 @@ public class PlanetDesign : MonoBehaviour
         // Removing the current palette keeps the secondary colours different; this needs at least
         // two palettes or the random pick fails.
         availableLayers.Remove(MonoSingleton<MapManager>.Instance.GetActualColorLayer());
-        ColorLayer selected = availableLayers[Random.Range(0, availableLayers.Count)];
-
-        return selected;
+        return availableLayers[Random.Range(0, availableLayers.Count)];
     }
 
     public void CreateProps(int numberOfProps)
