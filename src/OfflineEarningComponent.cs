@@ -31,7 +31,7 @@ public class OfflineEarningComponent : MonoBehaviour
         m_CollectRVButton.interactable = false;
         m_RewardedVideoAction += CollectDoubleAfterRV;
         transform.localScale = Vector3.zero;
-        // These MoPub subscriptions are made in Awake and never removed in the shown code.
+        // These MoPub subscriptions are made in Awake and never removed.
         MoPubManager.OnRewardedVideoLoadedEvent += EnableRVButton;
         MoPubManager.OnRewardedVideoFailedEvent += DisableRVButton;
         OnShowCrossPromoSuccess += ShowCrossPromo;
